@@ -364,7 +364,7 @@ public class LandData : MonoBehaviour
 	{
 		// Clears the shared landMap entry as well as this component, because pulseApply and the
 		// controller read the map.
-		this.control.landMap[x][y].notBombed = false;
+		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).notBombed = false;
 
 		this.notBombed = false;
 
@@ -405,7 +405,7 @@ public class LandData : MonoBehaviour
 	public virtual IEnumerator PulseInit()
 	{
 
-		this.control.landMap[x][y].hasPulse = true;
+		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).hasPulse = true;
 		this.hasPulse = true;
 
 		this.control.detectAmmo = this.control.detectAmmo - 1;
@@ -435,7 +435,7 @@ public class LandData : MonoBehaviour
 			this.control.pulseApply(x - 1, y, "w");
 		}
 
-		this.control.landMap[x][y].hasPulse = false;
+		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).hasPulse = false;
 		this.hasPulse = false;
 
 	}
@@ -449,7 +449,7 @@ public class LandData : MonoBehaviour
 	{
 		yield return new WaitForSeconds(this.pulseTime);
 
-		string direction = this.control.landMap[x][y].palseDirection;
+		string direction = ((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).palseDirection;
 		int rows = this.control.rows;
 		int cols = this.control.cols;
 
@@ -470,8 +470,8 @@ public class LandData : MonoBehaviour
 			control.pulseApply(x - 1, y, "w");
 		}
 
-		this.control.landMap[x][y].palseDirection = string.Empty;
-		this.control.landMap[x][y].hasPulse = false;
+		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).palseDirection = string.Empty;
+		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).hasPulse = false;
 
 		this.hasPulse = false;
 		this.initedPulsePushProcess = false;
