@@ -77,7 +77,7 @@ public class Virus
                 bool deadVir = true;
                 object landSeg = RuntimeServices.GetSlice(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)0})}), string.Empty, new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)1})});
                 object segData = UnityRuntimeServices.GetProperty(landSeg, "dat");
-                RuntimeServices.SetProperty(segData, "contDeadVir", deadVir);
+                UnityRuntimeServices.Invoke(segData, "setDeadVir", new object[]{deadVir}, typeof(MonoBehaviour));
                 // dat is treated as a value type, so the changed copy must be written back into
                 // the segment and the map cell.
                 UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]{new UnityRuntimeServices.MemberValueTypeChange(landSeg, "dat", segData), new UnityRuntimeServices.SliceValueTypeChange(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)0})}), RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)1}), landSeg)});

@@ -55,6 +55,9 @@ public class focusControl : MonoBehaviour
 		currY = transform.position.y;
 		currX = transform.position.x;
 		wantedPoint = transform.position;
+		wantedX = currX;
+		wantedY = currY;
+		wantedZ = currZ;
 		
 		// Damping only takes effect once RSF runs; before that it is 0 and Update leaves the focus
 		// still.
