@@ -159,11 +159,11 @@ public class LandData : MonoBehaviour
 		// yellow-to-blue fade is skipped.
 		float rotTimeFactor = (Time.timeSinceLevelLoad - this.timeLastSelected) / (this.mouseOverRotPeriod * 0.5f);
 
-		// Holding ']' shows infected tiles in magenta. Setting pastColor to blue makes the next
-		// frame rewrite the real colour once the key is released.
+		// Holding ']' shows infected tiles in magenta through currColor, so the frame after the
+		// key is released rewrites the real colour.
 		if(Input.GetKey("]") && this.hasVirus == true)
 		{
-			this.renderer.material.color = Color.magenta;
+			this.currColor = Color.magenta;
 			this.pastColor = Color.blue;
 		}
 		else if(Time.timeSinceLevelLoad < this.timeOn + 2.5f)
