@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Collections;
 using UnityScript.Lang;
+using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public class RuleTests
@@ -63,5 +65,61 @@ public class RuleTests
 		Assert.Equal("<color=Orange>2</color>", ammo.colorizePercentageInvert(2, 4));
 		Assert.Equal("<color=Yellow>2</color>", ammo.colorizePercentageInvert(2, 5));
 		Assert.Equal("1", ammo.colorizePercentageInvert(1, 5));
+	}
+}
+
+/// <summary>
+/// The rules under the jobs that the job tests don't reach, in the example's scenes.
+/// </summary>
+public class SceneRuleTests
+{
+	[Fact]
+	public void EveryLevelPlacesItsVirusesInsideTheGridWithoutOverlap()
+	{
+		for (int n = 1; n <= 9; n++)
+		{
+			Program.Start("LvL" + n);
+			GameData game = JobTests.Game;
+			string[] cells = game.VirusMap.Cast<Virus>().SelectMany(JobTests.Cells).ToArray();
+			Assert.Equal(game.VirusMap.Cast<Virus>().Sum(virus => virus.size), game.totalViruses);
+			Assert.Equal(game.totalViruses, cells.Distinct().Count());
+			Assert.All(cells.Select(cell => cell.Split(' ').Select(int.Parse).ToArray()), at => Assert.True(at[0] >= 0 && at[0] < game.rows && at[1] >= 0 && at[1] < game.cols));
+			Assert.Equal(game.totalViruses, cells.Count(cell => JobTests.Seg(int.Parse(cell.Split(' ')[0]), int.Parse(cell.Split(' ')[1])).hasVirus));
+		}
+	}
+
+	[Fact]
+	public void ClockShowsMinutesAndSecondsBlinkingYellowThenRed()
+	{
+		Program.Start("LvL1");
+		ClockDsply clock = Object.FindObjectsOfType<ClockDsply>()[0];
+		string[] shown = new[] { 75.5f, 31.5f, 30.5f, 10.5f }.Select(left => { clock.startTime = left; clock.ShowTime(); return clock.guiText.text; }).ToArray();
+		Assert.Equal(new[] { "1:15", "0:31", "<color=yellow>0:30</color>", "<color=red>0:10</color>" }, shown);
+	}
+
+	[Fact]
+	public void WinningAfterASpentChargeIsAPartialRecovery()
+	{
+		JobTests.Level("LvL1");
+		Program.Run("click " + JobTests.CleanCells().First());
+		Program.Run("wait 1");
+		string shown = string.Concat(JobTests.Game.VirusMap.Cast<Virus>().SelectMany(JobTests.Cells).Select(cell => Program.Run("click " + cell)));
+		Assert.Contains("GameEnd: The file was partially recovered with 20% of tollerable data loss.", shown);
+	}
+
+	[Fact]
+	public void LevelControlWrapsAfterTheLastLevelAndOffersThePreviousOne()
+	{
+		JobTests.Level("LvL9");
+		string shown = string.Concat(JobTests.Game.VirusMap.Cast<Virus>().SelectMany(JobTests.Cells).Select(cell => Program.Run("click " + cell)));
+		shown += Program.Run("wait 0.1");
+		Assert.Contains("LvLData: All infected files recovered. You may now close this utility, or press 'n'.", shown);
+		Assert.Contains("loaded LvL0", Program.Run("key n"));
+
+		Program.Start("LvL3");
+		JobTests.Game.chargeAmmo = 0;
+		JobTests.Game.checkLost();
+		Assert.Contains("LvLData: File Quarantined: Press 'l' to practice on a less difficult files.\nOr press 'r', to reset.\n", Program.Run("wait 0.1"));
+		Assert.Contains("loaded LvL2", Program.Run("key l"));
 	}
 }
