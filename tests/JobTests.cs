@@ -24,6 +24,29 @@ public class JobTests
 		return (LandSeg)((Array)Game.landMap[x])[y];
 	}
 
+	internal static int[] At(string cell)
+	{
+		return cell.Split(' ').Select(int.Parse).ToArray();
+	}
+
+	internal static LandSeg Seg(string cell)
+	{
+		return Seg(At(cell)[0], At(cell)[1]);
+	}
+
+	/// <summary>
+	/// Clicks each cell in turn and returns all that the clicks show.
+	/// </summary>
+	internal static string Click(IEnumerable<string> cells)
+	{
+		return string.Concat(cells.Select(cell => Program.Run("click " + cell)));
+	}
+
+	internal static IEnumerable<string> AllVirusCells()
+	{
+		return Game.VirusMap.Cast<Virus>().SelectMany(Cells);
+	}
+
 	internal static IEnumerable<string> Cells(Virus virus)
 	{
 		return virus.landOccupy.Cast<Array>().Select(cell => cell[0] + " " + cell[1]);
@@ -44,7 +67,7 @@ public class JobTests
 	static char Letter(string cell)
 	{
 		string[] board = Program.Run("board").Split('\n');
-		int[] at = cell.Split(' ').Select(int.Parse).ToArray();
+		int[] at = At(cell);
 		return board[Game.cols - 1 - at[1]][at[0]];
 	}
 
@@ -111,13 +134,13 @@ public class JobTests
 		string[] cells = Cells(virus).ToArray();
 		Assert.Contains("sound killVir", Program.Run("click " + cells[0]));
 		Assert.Equal((1, 'R'), (Game.totalDeadViruses, Letter(cells[0])));
-		string shown = string.Concat(cells.Skip(1).Select(cell => Program.Run("click " + cell)));
+		string shown = Click(cells.Skip(1));
 		Assert.Equal(1, shown.Split("sound segKill").Length - 1);
 		Assert.True(virus.isDestroyed);
 		Assert.False(Game.hasWon);
 		Assert.Equal(4, Game.chargeAmmo);
 		Assert.All(cells, cell => Assert.Equal('G', Letter(cell)));
-		Transform tile = Seg(cells[0][0] - '0', cells[0][2] - '0').dat.transform;
+		Transform tile = Seg(cells[0]).dat.transform;
 		float height = tile.position.y;
 		Program.Run("wait 0.5");
 		Assert.NotEqual(height, tile.position.y);
@@ -150,7 +173,7 @@ public class JobTests
 		Assert.Contains("Viruses: Virus Killed: 0%\nAlive Segments: 3  4  5  \n", shown);
 		Program.Run("wait 3.5");
 		IEnumerable<string> cells = Cells((Virus)Game.VirusMap[0]).Concat(Cells((Virus)Game.VirusMap[1]).Take(2));
-		shown = string.Concat(cells.Select(cell => Program.Run("click " + cell)));
+		shown = Click(cells);
 		shown += Program.Run("click " + CleanCells().First()) + Program.Run("scan " + CleanCells().Last());
 		Assert.Contains("Max Data Corruption: 1/5\n Scans Remaining: 9/10", shown);
 		Assert.Contains("Virus Killed: 42%\nAlive Segments: <color=Orange>4</color>  5  \n", shown);
@@ -160,7 +183,7 @@ public class JobTests
 	public void J6WinningStopsClicksShowsTheEndAndNLoadsTheNextLevel()
 	{
 		Level("LvL1");
-		string shown = string.Concat(Game.VirusMap.Cast<Virus>().SelectMany(Cells).Select(cell => Program.Run("click " + cell)));
+		string shown = Click(AllVirusCells());
 		Assert.Equal(3, shown.Split("sound segKill").Length - 1);
 		Assert.True(Game.hasWon);
 		Assert.False(Game.canClick);
@@ -234,7 +257,7 @@ public class JobTests
 		Assert.Contains("sound highlighted", Program.Run("hover " + cell));
 		Assert.Equal('Y', Letter(cell));
 		Program.Run("wait 0.2");
-		Transform tile = Seg(cell[0] - '0', cell[2] - '0').dat.transform;
+		Transform tile = Seg(cell).dat.transform;
 		Assert.NotEqual(0, tile.rotation.x + tile.rotation.y + tile.rotation.z);
 		Program.Run("mouse 640 360");
 		Program.Run("wait 0.1");

@@ -80,11 +80,11 @@ public class SceneRuleTests
 		{
 			Program.Start("LvL" + n);
 			GameData game = JobTests.Game;
-			string[] cells = game.VirusMap.Cast<Virus>().SelectMany(JobTests.Cells).ToArray();
+			string[] cells = JobTests.AllVirusCells().ToArray();
 			Assert.Equal(game.VirusMap.Cast<Virus>().Sum(virus => virus.size), game.totalViruses);
 			Assert.Equal(game.totalViruses, cells.Distinct().Count());
-			Assert.All(cells.Select(cell => cell.Split(' ').Select(int.Parse).ToArray()), at => Assert.True(at[0] >= 0 && at[0] < game.rows && at[1] >= 0 && at[1] < game.cols));
-			Assert.Equal(game.totalViruses, cells.Count(cell => JobTests.Seg(int.Parse(cell.Split(' ')[0]), int.Parse(cell.Split(' ')[1])).hasVirus));
+			Assert.All(cells.Select(JobTests.At), at => Assert.True(at[0] >= 0 && at[0] < game.rows && at[1] >= 0 && at[1] < game.cols));
+			Assert.Equal(game.totalViruses, cells.Count(cell => JobTests.Seg(cell).hasVirus));
 		}
 	}
 
@@ -103,7 +103,7 @@ public class SceneRuleTests
 		JobTests.Level("LvL1");
 		Program.Run("click " + JobTests.CleanCells().First());
 		Program.Run("wait 1");
-		string shown = string.Concat(JobTests.Game.VirusMap.Cast<Virus>().SelectMany(JobTests.Cells).Select(cell => Program.Run("click " + cell)));
+		string shown = JobTests.Click(JobTests.AllVirusCells());
 		Assert.Contains("GameEnd: The file was partially recovered with 20% of tollerable data loss.", shown);
 	}
 
@@ -111,7 +111,7 @@ public class SceneRuleTests
 	public void LevelControlWrapsAfterTheLastLevelAndOffersThePreviousOne()
 	{
 		JobTests.Level("LvL9");
-		string shown = string.Concat(JobTests.Game.VirusMap.Cast<Virus>().SelectMany(JobTests.Cells).Select(cell => Program.Run("click " + cell)));
+		string shown = JobTests.Click(JobTests.AllVirusCells());
 		shown += Program.Run("wait 0.1");
 		Assert.Contains("LvLData: All infected files recovered. You may now close this utility, or press 'n'.", shown);
 		Assert.Contains("loaded LvL0", Program.Run("key n"));
