@@ -37,7 +37,7 @@ public class LandData : MonoBehaviour
 	bool mouseStillOver;
 	float mouseOverRotPeriod;
 	int rotateDir;
-	int totalRotate;
+	float totalRotate;
 
 	float timeLastSelected;
 
@@ -271,9 +271,7 @@ public class LandData : MonoBehaviour
 			this.hasMoved = false;
 
 			this.degRot = (90/(this.mouseOverRotPeriod/2)) * Time.deltaTime;
-			// The total is cast to int every frame, so fractional degrees are dropped and the
-			// quarter turn is only counted roughly.
-			this.totalRotate = (int)(this.totalRotate + this.degRot);
+			this.totalRotate = this.totalRotate + this.degRot;
 			if(this.rotateDir == 0)
 			{
 				this.transform.Rotate(this.degRot, 0, 0);
@@ -504,7 +502,7 @@ public class LandData : MonoBehaviour
 
 	public virtual void OnMouseUp()
 	{
-		if(this.control.canClick == true && this.control.chargeAmmo > 0)
+		if(this.control.canClick == true && this.control.chargeAmmo > 0 && this.notBombed == true)
 		{            
 			StartCoroutine(this.Detonate());
 		}

@@ -129,6 +129,7 @@ public class JobTests
 		Assert.Equal((4, false, 'X'), (Game.chargeAmmo, Game.canClick, Letter(clean)));
 		Program.Run("wait 1");
 		Assert.True(Game.canClick);
+		Assert.DoesNotContain("sound killData", Program.Run("click " + clean));
 
 		Virus virus = (Virus)Game.VirusMap[0];
 		string[] cells = Cells(virus).ToArray();
@@ -265,6 +266,21 @@ public class JobTests
 		Program.Run("wait 1");
 		Assert.Equal('B', Letter(cell));
 		Assert.Equal((0f, 0f, 0f), (tile.rotation.x, tile.rotation.y, tile.rotation.z));
+
+		// At a high frame rate each frame turns the tile by less than a degree.
+		Engine.step = 0.002f;
+		try
+		{
+			Program.Run("hover " + cell);
+			Program.Run("wait 0.2");
+			Program.Run("mouse 640 360");
+			Program.Run("wait 1");
+			Assert.Equal((0f, 0f, 0f), (tile.rotation.x, tile.rotation.y, tile.rotation.z));
+		}
+		finally
+		{
+			Engine.step = 0.02f;
+		}
 	}
 
 	[Fact]
