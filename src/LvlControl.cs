@@ -73,16 +73,15 @@ public class LvlControl : MonoBehaviour
 
 			this.guiText.text = "Confirm return to main menu (ESC = Yes / N = Cancel)...";
 
-			if(Input.GetKey("n"))
+			if(Input.GetKeyUp("n"))
 			{
 				this.quitAsk = false;
-				this.guiText.text = string.Empty;
+				this.guiText.text = this.infoStr;
 			}
 		}
-
 		// Level-change keys only work once the end message is on screen and no quit prompt is
-		// open.
-		if(this.displayed == true && this.quitAsk == false)
+		// open, nor closed this frame, so the 'n' that cancels it loads nothing.
+		else if(this.displayed == true && this.quitAsk == false)
 		{
 			if(this.hasWon == true && Input.GetKeyUp("n"))
 			{
