@@ -77,7 +77,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J1TitleShowsItsTextsThenNStartsAndEscapeTwiceQuits()
+	public void TitleShowsItsTextsThenNStartsAndEscapeTwiceQuits()
 	{
 		Assert.Contains("sound startUp", Program.Start("LvL0"));
 		string shown = Program.Run("wait 0.2");
@@ -97,8 +97,10 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2LevelLaysOutItsGridAndVirusesAndFadesTheTilesIn()
+	public void LevelLaysOutItsGridAndVirusesAndFadesTheTilesIn()
 	{
+		// The pointer at the screen's centre leaves the focus where the level put it.
+		Input.mousePosition = new Vector3(640, 360, 0);
 		Assert.Matches("sound startUp[12]", Program.Start("LvL1"));
 		GameData game = Game;
 		Assert.Equal(100, Object.FindObjectsOfType<LandData>().Length);
@@ -121,7 +123,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3DeletingCostsAChargeOnCleanTilesAndKillsAVirusCellByCell()
+	public void DeletingCostsAChargeOnCleanTilesAndKillsAVirusCellByCell()
 	{
 		Level("LvL1");
 		string clean = CleanCells().First();
@@ -148,7 +150,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4ScanSendsPulsesToTheEdgeFlashingEachTile()
+	public void ScanSendsPulsesToTheEdgeFlashingEachTile()
 	{
 		Level("LvL1");
 		Program.Run("scan 0 0");
@@ -165,7 +167,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5HudShowsClockQuotasAndVirusHealth()
+	public void HudShowsClockQuotasAndVirusHealth()
 	{
 		Program.Start("LvL1");
 		string shown = Program.Run("wait 1");
@@ -181,7 +183,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6WinningStopsClicksShowsTheEndAndNLoadsTheNextLevel()
+	public void WinningStopsClicksShowsTheEndAndNLoadsTheNextLevel()
 	{
 		Level("LvL1");
 		string shown = Click(AllVirusCells());
@@ -196,7 +198,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7LosingBySpentChargesOrTheClockOffersRetryAndPrevious()
+	public void LosingBySpentChargesOrTheClockOffersRetryAndPrevious()
 	{
 		Level("LvL1");
 		string shown = string.Concat(CleanCells().Take(5).Select(cell => Program.Run("click " + cell) + Program.Run("wait 1")));
@@ -216,7 +218,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8EscapeAsksThenNCancelsAndASecondEscapeGoesToTheMenu()
+	public void EscapeAsksThenNCancelsAndASecondEscapeGoesToTheMenu()
 	{
 		Program.Start("LvL2");
 		Assert.Contains("LvLData: Confirm return to main menu (ESC = Yes / N = Cancel)...", Program.Run("key escape"));
@@ -226,7 +228,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9CameraFollowsTheFocusWhichTheScreenEdgeMovesAndTheWheelZooms()
+	public void CameraFollowsTheFocusWhichTheScreenEdgeMovesAndTheWheelZooms()
 	{
 		Program.Start("LvL1");
 		Program.Run("wait 3");
@@ -251,7 +253,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10HoverLightsSpinsAndFadesBackWhenLeft()
+	public void HoverLightsSpinsAndFadesBackWhenLeft()
 	{
 		Level("LvL1");
 		string cell = CleanCells().First();
@@ -284,7 +286,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11HoldingTheRevealKeyShowsInfectedTiles()
+	public void HoldingTheRevealKeyShowsInfectedTiles()
 	{
 		Level("LvL1");
 		Program.Run("hold ]");
@@ -297,7 +299,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12ColorMouseIsRedWhilePressedAndEachReleaseToggles()
+	public void ColorMouseIsRedWhilePressedAndEachReleaseToggles()
 	{
 		Program.Start("LvL0");
 		Material look = GameObject.Find("Cube").GetComponent<Renderer>().material;
