@@ -41,7 +41,7 @@ public class AmmoDsply : MonoBehaviour
     /// </summary>
     public virtual string colorizePercentage(float curr, float max)
     {
-        float perc = ((float)(curr / max));
+        float perc = curr / max;
         string percRet = null;
         // A NaN fraction (curr and max both zero) fails every comparison, so it falls through to
         // this red branch.
@@ -75,7 +75,7 @@ public class AmmoDsply : MonoBehaviour
     /// </summary>
     public virtual string colorizePercentageInvert(float curr, float max)
     {
-        float perc = ((float)(curr / max));
+        float perc = curr / max;
         perc = 1 - perc;
         string percRet = null;
         if (!(perc >= 0.25f))
@@ -126,11 +126,11 @@ public class AmmoDsply : MonoBehaviour
         scrHeight = Screen.height;
         // Offsets are from screen centre: -0.5w + 0.05w puts the text 5% in from the left; -0.5h +
         // 0.85h puts it 85% up.
-        float posX = ((float)(-0.5f * scrWidth + (scrWidth * 0.05f)));
+        float posX = -0.5f * scrWidth + (scrWidth * 0.05f);
         Vector2 v2 = guiText.pixelOffset;
         v2.x = posX;
         guiText.pixelOffset = v2;
-        float poxY = ((float)(-0.5f * scrHeight + (scrHeight * 0.85f)));
+        float poxY = -0.5f * scrHeight + (scrHeight * 0.85f);
         v2 = guiText.pixelOffset;
         v2.y = poxY;
         guiText.pixelOffset = v2;

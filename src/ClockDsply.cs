@@ -27,8 +27,8 @@ public class ClockDsply : MonoBehaviour
         // When time has run out, GameData.checkLost is invoked every frame this is reached.
         if ((startTime - Time.timeSinceLevelLoad) > 0)
         {
-            minutes = (int)((((int)(startTime - Time.timeSinceLevelLoad))) / 60);
-            seconds = (int)((((int)(startTime - Time.timeSinceLevelLoad))) % 60);
+            minutes = (int)(startTime - Time.timeSinceLevelLoad) / 60;
+            seconds = (int)(startTime - Time.timeSinceLevelLoad) % 60;
         }
         else
         {
@@ -38,8 +38,8 @@ public class ClockDsply : MonoBehaviour
         }
         // Recomputed regardless of the branch above, so after time runs out the values are
         // negative, e.g. -3 seconds.
-        minutes = (int)((((int)(startTime - Time.timeSinceLevelLoad))) / 60);
-        seconds = (int)((((int)(startTime - Time.timeSinceLevelLoad))) % 60);
+        minutes = (int)(startTime - Time.timeSinceLevelLoad) / 60;
+        seconds = (int)(startTime - Time.timeSinceLevelLoad) % 60;
         // Even seconds only, so the colour blinks: red under 20 s, yellow under 41 s.
         if (minutes == 0 && seconds < 20 && seconds % 2 == 0)
         {
@@ -71,11 +71,11 @@ public class ClockDsply : MonoBehaviour
         scrWidth = Screen.width;
         scrHeight = Screen.height;
         // X offset works out to zero, centring the clock horizontally; Y sits 85% up.
-        float posX = ((float)(-0.5f * scrWidth + (scrWidth * 0.5f)));
+        float posX = -0.5f * scrWidth + (scrWidth * 0.5f);
         Vector2 v2 = guiText.pixelOffset;
         v2.x = posX;
         guiText.pixelOffset = v2;
-        float poxY = ((float)(-0.5f * scrHeight + (scrHeight * 0.85f)));
+        float poxY = -0.5f * scrHeight + (scrHeight * 0.85f);
         v2 = guiText.pixelOffset;
         v2.y = poxY;
         guiText.pixelOffset = v2;

@@ -134,7 +134,7 @@ public class GameData : MonoBehaviour {
 			}
 			// A cell already holding a virus rejects the whole placement, so viruses never
 			// overlap.
-			if (System.Convert.ToBoolean(((LandSeg)((Array)landMap[x])[y]).hasVirus)) {
+			if (((LandSeg)((Array)landMap[x])[y]).hasVirus) {
 				return false;
 			}
 			x = x + stepX;
@@ -365,11 +365,11 @@ public class GameData : MonoBehaviour {
 				land = (GameObject)Instantiate(landPrefab, this.transform.position, Quaternion.identity);
 				LandSeg seg = (LandSeg)((Array)landMap[landX])[landY];
 				seg.dat = (LandData)land.GetComponent("LandData");
-				((LandData)seg.dat).x = landX;
-				((LandData)seg.dat).y = landY;
-				((LandData)seg.dat).control = this;
-				if (System.Convert.ToBoolean(seg.hasVirus)) {
-					((LandData)seg.dat).hasVirus = seg.hasVirus;
+				seg.dat.x = landX;
+				seg.dat.y = landY;
+				seg.dat.control = this;
+				if (seg.hasVirus) {
+					seg.dat.hasVirus = seg.hasVirus;
 				}
 			}
 		}
@@ -380,14 +380,14 @@ public class GameData : MonoBehaviour {
 		LandSeg seg = (LandSeg)((Array)landMap[x])[y];
 		seg.hasPulse = true;
 		seg.palseDirection = dir;
-		((LandData)seg.dat).hasPulse = true;
+		seg.dat.hasPulse = true;
 	}
 
 	public bool checkWin (){
 		bool allDestroyed = true;
 		foreach (Virus virus in VirusMap) {
 			// Stops at the first live virus. An empty VirusMap counts as a win.
-			if (virus.isDestroyed) { } else {
+			if (!virus.isDestroyed) {
 				allDestroyed = false;
 				break;
 			}
@@ -428,8 +428,8 @@ public class GameData : MonoBehaviour {
 	public string aliveVirusesStr (){
 		string result = string.Empty;
 		foreach (Virus virus in VirusMap) {
-			if (virus.isDestroyed) { } else {
-				result = result + (colorizePercentage((float)(virus.size - virus.segmentsDestroyed), (float)virus.size) + "  ");
+			if (!virus.isDestroyed) {
+				result = result + (colorizePercentage(virus.size - virus.segmentsDestroyed, virus.size) + "  ");
 			}
 		}
 		// An empty string means every virus is destroyed.

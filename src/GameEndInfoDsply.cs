@@ -16,23 +16,22 @@ public class GameEndInfoDsply : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		// The two terms cancel, so the x offset is 0.
-		float scrX = -0.5f * (float)scrWidth + (float)scrWidth * 0.5f;
+		float scrX = -0.5f * scrWidth + scrWidth * 0.5f;
 		Vector2 offset = guiText.pixelOffset;
 		offset.x = scrX;
 		guiText.pixelOffset = offset;
 		// Works out to 0.2 of scrHeight above centre: at 1000 pixels high, this is 200.
-		float scrY = -0.5f * (float)scrHeight + (float)scrHeight * 0.7f;
+		float scrY = -0.5f * scrHeight + scrHeight * 0.7f;
 		offset = guiText.pixelOffset;
 		offset.y = scrY;
 		guiText.pixelOffset = offset;
 	}
 	
 	public void Update(){
-		string display = null;
-		display = string.Empty;
+		string display = string.Empty;
 		float num = 0f;
 		if (((GameData)gameData.GetComponent("GameData")).hasWon) {
-			num = (float)((AmmoDsply)ammoData.GetComponent("AmmoDsply")).percChargeAmmo;
+			num = ((AmmoDsply)ammoData.GetComponent("AmmoDsply")).percChargeAmmo;
 			if (num == 0) {
 				display = "The file has been sucessfully recovered with no preventable data loss!";
 			} else {
@@ -41,7 +40,7 @@ public class GameEndInfoDsply : MonoBehaviour {
 			}
 		}
 		if (((GameData)gameData.GetComponent("GameData")).hasLost) {
-			num = (float)((AmmoDsply)ammoData.GetComponent("AmmoDsply")).percChargeAmmo;
+			num = ((AmmoDsply)ammoData.GetComponent("AmmoDsply")).percChargeAmmo;
 			// Only exactly 100 selects the junk message. Any other loss shows the lock message.
 			if (num == 100) {
 				display = "The file became to corrupt to recover any data, and is now junk.";
@@ -55,9 +54,9 @@ public class GameEndInfoDsply : MonoBehaviour {
 		
 		
 		// Width at or below 1280, or height under 500, selects the smallest font.
-		if ((int)Screen.width <= 1280 || (int)Screen.height < 500) {
+		if (Screen.width <= 1280 || Screen.height < 500) {
 			guiText.fontSize = 22;
-		} else if ((int)Screen.width < 1600 || (int)Screen.height < 900) {
+		} else if (Screen.width < 1600 || Screen.height < 900) {
 			guiText.fontSize = 26;
 		} else {
 			guiText.fontSize = 30;

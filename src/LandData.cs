@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityScript;
 using Boo;
 using UnityScript.Lang;
-using System.Collections;
 
 [System.Serializable]
 public class LandData : MonoBehaviour

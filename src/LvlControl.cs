@@ -37,9 +37,9 @@ public class LvlControl : MonoBehaviour
 		this.infoStr = string.Empty;
 
 		// Levels wrap from 9 back to 0. lastLevel is not clamped, so from level 0 it becomes -1.
-		this.nextLevel = (int)gameData.GetComponent<GameData>().GameLvL+1;
+		this.nextLevel = gameData.GetComponent<GameData>().GameLvL+1;
 
-		this.lastLevel = (int)gameData.GetComponent<GameData>().GameLvL-1;
+		this.lastLevel = gameData.GetComponent<GameData>().GameLvL-1;
 		if(this.nextLevel > 9)
 		{
 			this.nextLevel = 0;
@@ -133,7 +133,7 @@ public class LvlControl : MonoBehaviour
 				this.guiText.text = this.infoStr;
 				this.displayed = true;
 			}
-			else if((bool)gameData.GetComponent<GameData>().hasWon)
+			else if(gameData.GetComponent<GameData>().hasWon)
 			{
 				this.gameEnded = true;
 				this.hasWon = true;
@@ -146,7 +146,7 @@ public class LvlControl : MonoBehaviour
 					this.infoStr = "Press 'n' to load the next infected file for recovery." ;
 				}
 			}
-			else if((bool)gameData.GetComponent<GameData>().hasLost)
+			else if(gameData.GetComponent<GameData>().hasLost)
 			{
 				this.gameEnded = true;
 				this.hasLost = true;

@@ -22,8 +22,7 @@ public class Virus
         int _x = startX;
         int _y = startY;
         landOccupy = new ArrayList();
-        GameObject gamedata = null;
-        gamedata = GameObject.FindGameObjectWithTag("GameData");
+        GameObject gamedata = GameObject.FindGameObjectWithTag("GameData");
         int xPlus = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(gamedata.GetComponent("GameData"), "VirusDirectionX", new object[]{direction}, typeof(MonoBehaviour)));
         int yPlus = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(gamedata.GetComponent("GameData"), "VirusDirectionY", new object[]{direction}, typeof(MonoBehaviour)));
         for (int i = 0; i < length; i++)
@@ -55,7 +54,7 @@ public class Virus
         int i = 0;
         for (; i < landOccupy.Count; i++)
         {
-            if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)0})}), string.Empty, new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)1})}), "notBombed"), false))
+            if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{0})}), string.Empty, new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{1})}), "notBombed"), false))
             {
                 segmentsDestroyed++;
             }
@@ -73,14 +72,13 @@ public class Virus
             for (; i < landOccupy.Count; i++)
             {
                 // Flags every cell of the dead virus on both the segment and its dat.
-                RuntimeServices.SetProperty(RuntimeServices.GetSlice(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)0})}), string.Empty, new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)1})}), "contDeadVir", true);
-                bool deadVir = true;
-                object landSeg = RuntimeServices.GetSlice(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)0})}), string.Empty, new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)1})});
+                RuntimeServices.SetProperty(RuntimeServices.GetSlice(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{0})}), string.Empty, new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{1})}), "contDeadVir", true);
+                object landSeg = RuntimeServices.GetSlice(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{0})}), string.Empty, new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{1})});
                 object segData = UnityRuntimeServices.GetProperty(landSeg, "dat");
-                UnityRuntimeServices.Invoke(segData, "setDeadVir", new object[]{deadVir}, typeof(MonoBehaviour));
+                UnityRuntimeServices.Invoke(segData, "setDeadVir", new object[]{true}, typeof(MonoBehaviour));
                 // dat is treated as a value type, so the changed copy must be written back into
                 // the segment and the map cell.
-                UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]{new UnityRuntimeServices.MemberValueTypeChange(landSeg, "dat", segData), new UnityRuntimeServices.SliceValueTypeChange(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)0})}), RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{(object)1}), landSeg)});
+                UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]{new UnityRuntimeServices.MemberValueTypeChange(landSeg, "dat", segData), new UnityRuntimeServices.SliceValueTypeChange(RuntimeServices.GetSlice(gamedata.GetComponent("GameData"), "landMap", new object[]{RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{0})}), RuntimeServices.GetSlice(landOccupy[i], string.Empty, new object[]{1}), landSeg)});
             }
         }
     }
