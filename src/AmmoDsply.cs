@@ -130,9 +130,9 @@ public class AmmoDsply : MonoBehaviour
         Vector2 v2 = guiText.pixelOffset;
         v2.x = posX;
         guiText.pixelOffset = v2;
-        float poxY = -0.5f * scrHeight + (scrHeight * 0.85f);
+        float posY = -0.5f * scrHeight + (scrHeight * 0.85f);
         v2 = guiText.pixelOffset;
-        v2.y = poxY;
+        v2.y = posY;
         guiText.pixelOffset = v2;
         // Font size steps by resolution: 26 up to 1280 wide or under 500 high, 30 under 1600x900,
         // otherwise 34.

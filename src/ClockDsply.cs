@@ -75,9 +75,9 @@ public class ClockDsply : MonoBehaviour
         Vector2 v2 = guiText.pixelOffset;
         v2.x = posX;
         guiText.pixelOffset = v2;
-        float poxY = -0.5f * scrHeight + (scrHeight * 0.85f);
+        float posY = -0.5f * scrHeight + (scrHeight * 0.85f);
         v2 = guiText.pixelOffset;
-        v2.y = poxY;
+        v2.y = posY;
         guiText.pixelOffset = v2;
         if (Screen.width <= 1280 || Screen.height < 500)
         {

@@ -379,7 +379,7 @@ public class GameData : MonoBehaviour {
 	public void pulseApply ( int x  ,  int y  ,  string dir  ){
 		LandSeg seg = (LandSeg)((Array)landMap[x])[y];
 		seg.hasPulse = true;
-		seg.palseDirection = dir;
+		seg.pulseDirection = dir;
 		seg.dat.hasPulse = true;
 	}
 

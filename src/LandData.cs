@@ -446,7 +446,7 @@ public class LandData : MonoBehaviour
 	{
 		yield return new WaitForSeconds(this.pulseTime);
 
-		string direction = ((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).palseDirection;
+		string direction = ((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).pulseDirection;
 		int rows = this.control.rows;
 		int cols = this.control.cols;
 
@@ -467,7 +467,7 @@ public class LandData : MonoBehaviour
 			control.pulseApply(x - 1, y, "w");
 		}
 
-		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).palseDirection = string.Empty;
+		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).pulseDirection = string.Empty;
 		((LandSeg)((UnityScript.Lang.Array)this.control.landMap[x])[y]).hasPulse = false;
 
 		this.hasPulse = false;

@@ -8,13 +8,13 @@ public class LandSeg
     public bool notBombed;
     public bool hasPulse;
     public bool contDeadVir;
-    public string palseDirection;
+    public string pulseDirection;
     /// <summary>
     /// Segments start unbombed, with no pulse direction.
     /// </summary>
     public LandSeg()
     {
         notBombed = true;
-        palseDirection = string.Empty;
+        pulseDirection = string.Empty;
     }
 }

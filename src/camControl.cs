@@ -76,14 +76,14 @@ public class camControl : MonoBehaviour
 		var wantedX = target.position.x;
 		
 		var xPos = transform.position.x;
-		var carHeight = transform.position.y;
+		var camHeight = transform.position.y;
 		
 		// At heightDamping 2 and 60 fps each frame closes about 3.3% of the remaining gap.
-		carHeight = Mathf.Lerp(carHeight,wantedHeight,heightDamping * Time.deltaTime);
+		camHeight = Mathf.Lerp(camHeight,wantedHeight,heightDamping * Time.deltaTime);
 		xPos  = Mathf.Lerp(xPos,wantedX,heightDamping * Time.deltaTime);
 		
 		var pos = transform.position;
-		pos.y = carHeight;
+		pos.y = camHeight;
 		transform.position = pos;
 		
 		pos = transform.position;
