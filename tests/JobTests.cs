@@ -14,6 +14,15 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class JobTests
 {
+	/// <summary>
+	/// Each test starts with the pointer at the screen's centre, as the program does, whatever the
+	/// test before it left.
+	/// </summary>
+	public JobTests()
+	{
+		Input.mousePosition = new Vector3(640, 360, 0);
+	}
+
 	internal static GameData Game
 	{
 		get { return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>(); }
@@ -99,8 +108,6 @@ public class JobTests
 	[Fact]
 	public void LevelLaysOutItsGridAndVirusesAndFadesTheTilesIn()
 	{
-		// The pointer at the screen's centre leaves the focus where the level put it.
-		Input.mousePosition = new Vector3(640, 360, 0);
 		Assert.Matches("sound startUp[12]", Program.Start("LvL1"));
 		GameData game = Game;
 		Assert.Equal(100, Object.FindObjectsOfType<LandData>().Length);
